@@ -1,0 +1,9 @@
+using System;
+
+namespace BPMSGateway.Application.Interfaces
+{
+    public interface IDateTimeService
+    {
+        DateTime NowUtc { get; }
+    }
+}
