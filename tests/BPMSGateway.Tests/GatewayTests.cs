@@ -9,6 +9,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -76,6 +78,9 @@ namespace BPMSGateway.Tests
 
             Assert.All(results, r => Assert.True(r.status, r.message));
             Assert.Equal(new[] { "Trade permit", "Market levy" }, results.Select(r => r.data.name));
+
+            var withoutList = await (await _client.PostAsJsonAsync("api/service/list", new { })).Content.ReadFromJsonAsync<List<BaseResponse<CreateServiceResponse>>>();
+            Assert.Equal(-1, Assert.Single(withoutList).status_code);
         }
 
         [Fact]
@@ -95,6 +100,29 @@ namespace BPMSGateway.Tests
         {
             var ministries = await Send<List<GetMinistryResponse>>(_client.GetAsync("api/ministry"));
             Assert.Equal(new[] { 1, 2, 3 }, ministries.data.Select(m => m.id));
+
+            // The gateway's connections to the billing system are closed once each call is done.
+            var standInPort = new Uri(_fixture.StandIn.Urls.First()).Port;
+            Assert.DoesNotContain(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(),
+                c => c.RemoteEndPoint.Port == standInPort && c.State == TcpState.Established);
+        }
+
+        [Fact]
+        public async Task CreateDepartment_WhileTheBillingSystemStarts_IsRetried()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            using var gateway = GatewayFixture.WithSetting(_fixture.Gateway, "BPMSConfig:BaseUrl", url);
+            var call = gateway.CreateClient().PostAsJsonAsync("api/department", new { name = "Licensing", description = "Permits", ministry_id = 1 });
+            await Task.Delay(500);
+            await using var standIn = BillingStandIn.Program.Build(new[] { "--urls", url });
+            await standIn.StartAsync();
+
+            var department = await Send<CreateDepartmentResponse>(call);
+            Assert.True(department.status, department.message);
         }
 
         [Fact]

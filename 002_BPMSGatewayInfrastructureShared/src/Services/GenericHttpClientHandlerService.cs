@@ -24,11 +24,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         {
             try
             {
-                var httpClient = CreateHttpClient(authToken);
+                using var httpClient = CreateHttpClient(authToken);
 
                 string jsonResult = string.Empty;
 
-                var response = await httpClient.GetAsync(uri);
+                using var response = await httpClient.GetAsync(uri);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -62,23 +62,23 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         {
             try
             {
-                var httpClient = CreateHttpClient(authToken);
+                using var httpClient = CreateHttpClient(authToken);
 
                 var content = new StringContent(JsonConvert.SerializeObject(data));
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
                 string jsonResult = string.Empty;
 
-                // Retries on WebException up to 5 times, waiting 2^attempt seconds: 2, 4, 8, 16
-                // and 32 s, which is 62 s at most before giving up.
+                // Retries on HttpRequestException up to 5 times, waiting 2^attempt seconds: 2, 4, 8,
+                // 16 and 32 s, which is 62 s at most before giving up.
                 var retryPolicy = Policy
-                .Handle<WebException>(ex =>
+                .Handle<HttpRequestException>(ex =>
                 {
                     return true;
                 })
                 .WaitAndRetryAsync(5, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
 
-                var response = await retryPolicy.ExecuteAsync(async () => await httpClient.PostAsync(uri, content));
+                using var response = await retryPolicy.ExecuteAsync(async () => await httpClient.PostAsync(uri, content));
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -87,6 +87,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 }
                 else
                 {
+                    jsonResult = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     return JsonConvert.DeserializeObject<T>(jsonResult);
                 }
             }
@@ -104,7 +105,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         {
             try
             {
-                var httpClient = CreateHttpClient(authToken);
+                using var httpClient = CreateHttpClient(authToken);
 
                 var requestString = JsonConvert.SerializeObject(data);
 
@@ -114,13 +115,13 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 string jsonResult = string.Empty;
 
                 var retryPolicy = Policy
-                .Handle<WebException>(ex =>
+                .Handle<HttpRequestException>(ex =>
                 {
                     return true;
                 })
                 .WaitAndRetryAsync(5, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
 
-                var response = await retryPolicy.ExecuteAsync(async () => await httpClient.PostAsync(uri, content));
+                using var response = await retryPolicy.ExecuteAsync(async () => await httpClient.PostAsync(uri, content));
 
                 // The body is read before the status check, so error replies are also deserialized
                 // into TR.
@@ -150,20 +151,20 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         {
             try
             {
-                var httpClient = CreateHttpClient(authToken);
+                using var httpClient = CreateHttpClient(authToken);
                 var content = new StringContent(JsonConvert.SerializeObject(data));
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
                 string jsonResult = string.Empty;
 
                 var retryPolicy = Policy
-               .Handle<WebException>(ex =>
+               .Handle<HttpRequestException>(ex =>
                {
                    return true;
                })
                .WaitAndRetryAsync(5, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
 
-                var response = await retryPolicy.ExecuteAsync(async () => await httpClient.PutAsync(uri, content));
+                using var response = await retryPolicy.ExecuteAsync(async () => await httpClient.PutAsync(uri, content));
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -183,8 +184,8 @@ namespace BPMSGateway.Infrastructure.Shared.Services
 
         public async Task DeleteAsync(string uri, string authToken = "")
         {
-            var httpClient = CreateHttpClient(authToken);
-            var response = await httpClient.DeleteAsync(uri);
+            using var httpClient = CreateHttpClient(authToken);
+            using var response = await httpClient.DeleteAsync(uri);
         }
 
         /// <summary>

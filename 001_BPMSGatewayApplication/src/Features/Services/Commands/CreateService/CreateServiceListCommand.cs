@@ -46,7 +46,8 @@ namespace BPMSGateway.Application.Features.Services.Commands.CreateService
         public List<DemandNotice> demand_notices { get; set; }
     }
     /// <summary>
-    /// Creates several services in one request. The response holds one entry per item.
+    /// Creates several services in one request. The response holds one entry per item sent, and
+    /// one error entry if the batch stops early.
     /// </summary>
     public class CreateServiceListCommand : IRequest<List<BaseResponse<CreateServiceResponse>>>
     {
@@ -70,9 +71,9 @@ namespace BPMSGateway.Application.Features.Services.Commands.CreateService
         /// </summary>
         public async Task<List<BaseResponse<CreateServiceResponse>>> Handle(CreateServiceListCommand request, CancellationToken cancellationToken)
         {
+            List<BaseResponse<CreateServiceResponse>> retobj = new List<BaseResponse<CreateServiceResponse>>();
             try
             {
-                List<BaseResponse<CreateServiceResponse>> retobj = new List<BaseResponse<CreateServiceResponse>>();
                 // A null list throws here and lands in the catch block. An empty list returns an
                 // empty result.
                 foreach (var item in request.CreateServiceRequestList)
@@ -86,12 +87,18 @@ namespace BPMSGateway.Application.Features.Services.Commands.CreateService
                 return retobj;
 
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-                // Any exception returns null instead of the partial list. Services created before
-                // the failure are not reported back, even though the backend may already hold
-                // them.
-                return null;
+                // The results so far are kept, and one error entry is added for the failure, with
+                // the same message rule as CreateServiceCommandHandler.
+                retobj.Add(new BaseResponse<CreateServiceResponse>
+                {
+                    data = null,
+                    message = (exception.InnerException == null) ? "Error occured while processing your request" : exception.InnerException.Message,
+                    status = false,
+                    status_code = -1
+                });
+                return retobj;
             }
         }
     }
