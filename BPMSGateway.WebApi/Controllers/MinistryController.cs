@@ -1,4 +1,4 @@
-using BPMSGateway.Application.Features.Minstry.Query;
+using BPMSGateway.Application.Features.Ministry.Query;
 using Microsoft.AspNetCore.Mvc;
 using System.Threading.Tasks;
 

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace BPMSGateway.Application.Features.Minstry.Query
+namespace BPMSGateway.Application.Features.Ministry.Query
 {
     /// <summary>
     /// Has no parameters. It returns every ministry the backend lists.
@@ -17,11 +17,11 @@ namespace BPMSGateway.Application.Features.Minstry.Query
     {
     }
 
-    public class GetAllDepartmentQueryHandler : IRequestHandler<GetAllMinistriesQuery, BaseResponse<List<GetMinistryResponse>>>
+    public class GetAllMinistriesQueryHandler : IRequestHandler<GetAllMinistriesQuery, BaseResponse<List<GetMinistryResponse>>>
     {
         private readonly IMinistryService _ministryService;
 
-        public GetAllDepartmentQueryHandler(IMinistryService ministryService)
+        public GetAllMinistriesQueryHandler(IMinistryService ministryService)
         {
             _ministryService = ministryService;
         }
