@@ -135,7 +135,7 @@ namespace BillingStandIn
                         id = s.id,
                         name = s.name,
                         department = s.department,
-                        demand_notices = s.demand_notices.Select(d => new ServiceDatil { name = d.revenue_name, amount = int.TryParse(d.amount, out var amount) ? amount : null, revenue_code = d.revenue_code }).ToList()
+                        demand_notices = s.demand_notices.Select(d => new ServiceDetail { name = d.revenue_name, amount = int.TryParse(d.amount, out var amount) ? amount : null, revenue_code = d.revenue_code }).ToList()
                     }).ToList();
                     var pages = list.Count == 0 ? 0 : 1;
                     return Ok(new GetServiceResponse

@@ -62,14 +62,14 @@ namespace BPMSGateway.Application.DTOs.Service
         public int id { get; set; }
         public string name { get; set; }
         public Department department { get; set; }
-        public List<ServiceDatil> demand_notices { get; set; }
+        public List<ServiceDetail> demand_notices { get; set; }
     }
 
     /// <summary>
     /// Amount is nullable, so a revenue item listed without an amount comes back as null rather
     /// than 0.
     /// </summary>
-    public class ServiceDatil
+    public class ServiceDetail
     {
         public string name { get; set; }
         public int? amount { get; set; }
