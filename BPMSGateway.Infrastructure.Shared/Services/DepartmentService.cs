@@ -19,13 +19,13 @@ namespace BPMSGateway.Infrastructure.Shared.Services
     public class DepartmentService : IDepartmentService
     {
         private readonly IGenericHttpClientHandlerService _genericHttpClientHandlerService;
-        private readonly ILogger<BillService> _logger;
+        private readonly ILogger<DepartmentService> _logger;
         private readonly BPMSConfig _settings;
         private readonly IAuthService _authService;
 
         public DepartmentService(IAuthService authService,
             IGenericHttpClientHandlerService genericHttpClientHandlerService,
-           ILogger<BillService> logger,
+           ILogger<DepartmentService> logger,
             IOptions<BPMSConfig> settings)
         {
             _authService = authService;

@@ -18,13 +18,13 @@ namespace BPMSGateway.Infrastructure.Shared.Services
     public class MinistryService : IMinistryService
     {
         private readonly IGenericHttpClientHandlerService _genericHttpClientHandlerService;
-        private readonly ILogger<BillService> _logger;
+        private readonly ILogger<MinistryService> _logger;
         private readonly BPMSConfig _settings;
         private readonly IAuthService _authService;
 
         public MinistryService(IAuthService authService,
             IGenericHttpClientHandlerService genericHttpClientHandlerService,
-           ILogger<BillService> logger,
+           ILogger<MinistryService> logger,
             IOptions<BPMSConfig> settings)
         {
             _authService = authService;
