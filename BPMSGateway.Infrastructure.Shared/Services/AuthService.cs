@@ -5,7 +5,6 @@ using BPMSGateway.Application.Interfaces;
 using BPMSGateway.Application.Wrappers;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
-using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 
@@ -37,7 +36,6 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 password = _settings.Password,
                 generate_new_key = _settings.GenerateNewKey
             };
-            var jsonData = JsonConvert.SerializeObject(request);
             try
             {
                 // This login call passes no auth token, so CreateHttpClient sends it without an

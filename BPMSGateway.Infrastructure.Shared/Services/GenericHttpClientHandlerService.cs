@@ -107,8 +107,6 @@ namespace BPMSGateway.Infrastructure.Shared.Services
             {
                 using var httpClient = CreateHttpClient(authToken);
 
-                var requestString = JsonConvert.SerializeObject(data);
-
                 var content = new StringContent(JsonConvert.SerializeObject(data));
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 

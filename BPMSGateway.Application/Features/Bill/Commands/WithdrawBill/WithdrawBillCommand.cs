@@ -32,8 +32,7 @@ namespace BPMSGateway.Application.Features.Bill.Commands.WithdrawBill
         {
             try
             {
-                var withdraw_response = await _billService.WithdrawBill(new WithdrawBillRequest { payment_code = request.payment_code });
-                return withdraw_response;
+                return await _billService.WithdrawBill(new WithdrawBillRequest { payment_code = request.payment_code });
             }
             catch (Exception exception)
             {

@@ -79,9 +79,7 @@ namespace BPMSGateway.Application.Features.Services.Commands.CreateService
                 foreach (var item in request.CreateServiceRequestList)
                 {
                     var data = _mapper.Map<CreateServiceRequest>(item);
-                    var s_result = await _billService.CreateServiceRequest(data);
-
-                    retobj.Add(s_result);
+                    retobj.Add(await _billService.CreateServiceRequest(data));
                 }
 
                 return retobj;
