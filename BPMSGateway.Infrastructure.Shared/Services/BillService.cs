@@ -44,7 +44,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         {            
             // This runs outside the try. AuthService catches its own errors and returns an empty
             // string, so this line does not throw.
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
@@ -60,7 +60,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 }
                 // status_code 1 marks a failed login. The catch below uses -1 for an exception, so
                 // callers can tell the two apart.
-                if (string.IsNullOrEmpty(stranstoken)) 
+                if (string.IsNullOrEmpty(authToken)) 
                 {
                     return new BaseResponse<CreateBillResponse>
                     {
@@ -72,7 +72,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 }
                 // The HTTP helper returns null instead of throwing when the call fails outright,
                 // so a null return is possible here.
-                return await _genericHttpClientHandlerService.PostAsync<CreateBillRequest, BaseResponse<CreateBillResponse>>($"{_settings.BaseUrl}{AppConstants.CreateBillingUrl}", request, stranstoken);
+                return await _genericHttpClientHandlerService.PostAsync<CreateBillRequest, BaseResponse<CreateBillResponse>>($"{_settings.BaseUrl}{AppConstants.CreateBillingUrl}", request, authToken);
             }
             catch (Exception e)
             {
@@ -94,11 +94,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<CreateServiceResponse>> CreateServiceRequest(CreateServiceRequest request)
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<CreateServiceResponse>
                     {
@@ -108,7 +108,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                         status_code = 1,
                     };
                 }
-                return await _genericHttpClientHandlerService.PostAsync<CreateServiceRequest, BaseResponse<CreateServiceResponse>>($"{_settings.BaseUrl}{AppConstants.CreateServiceUrl}", request, stranstoken);
+                return await _genericHttpClientHandlerService.PostAsync<CreateServiceRequest, BaseResponse<CreateServiceResponse>>($"{_settings.BaseUrl}{AppConstants.CreateServiceUrl}", request, authToken);
             }
             catch (Exception e)
             {
@@ -128,11 +128,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<GetBillResponse>> GetBill(string requestId)
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<GetBillResponse>
                     {
@@ -144,7 +144,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 }
                 // requestId is appended as it is after GetBillingUrl, so that constant must end
                 // where the id belongs. A null id yields the bare URL.
-                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<GetBillResponse>>($"{_settings.BaseUrl}{AppConstants.GetBillingUrl}" + requestId, stranstoken);
+                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<GetBillResponse>>($"{_settings.BaseUrl}{AppConstants.GetBillingUrl}" + requestId, authToken);
             }
             catch (Exception e)
             {
@@ -165,11 +165,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<GetServiceResponse>> GetServices()
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<GetServiceResponse>
                     {
@@ -179,7 +179,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                         status_code = 1,
                     };
                 }
-                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<GetServiceResponse>>($"{_settings.BaseUrl}{AppConstants.GetServicesUrl}", stranstoken);
+                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<GetServiceResponse>>($"{_settings.BaseUrl}{AppConstants.GetServicesUrl}", authToken);
             }
             catch (Exception e)
             {
@@ -200,11 +200,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<CreateServiceResponse>> UpdateService(UpdateServiceRequest request)
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<CreateServiceResponse>
                     {
@@ -214,7 +214,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                         status_code = 1,
                     };
                 }
-                return await _genericHttpClientHandlerService.PostAsync<UpdateServiceRequest, BaseResponse<CreateServiceResponse>>($"{_settings.BaseUrl}{AppConstants.UpdateServiceUrl}", request, stranstoken);
+                return await _genericHttpClientHandlerService.PostAsync<UpdateServiceRequest, BaseResponse<CreateServiceResponse>>($"{_settings.BaseUrl}{AppConstants.UpdateServiceUrl}", request, authToken);
             }
             catch (Exception e)
             {
@@ -235,11 +235,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<string>> WithdrawBill(WithdrawBillRequest request)
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<string>
                     {
@@ -249,7 +249,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                         status_code = 1,
                     };
                 }
-                return await _genericHttpClientHandlerService.PostAsync<WithdrawBillRequest, BaseResponse<string>>($"{_settings.BaseUrl}{AppConstants.WithdrawBillUrl}", request, stranstoken);
+                return await _genericHttpClientHandlerService.PostAsync<WithdrawBillRequest, BaseResponse<string>>($"{_settings.BaseUrl}{AppConstants.WithdrawBillUrl}", request, authToken);
             }
             catch (Exception e)
             {

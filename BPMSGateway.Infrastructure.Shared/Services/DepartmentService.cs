@@ -41,10 +41,10 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         {
             // An empty key means the login failed. It is checked before any department call is
             // made.
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<CreateDepartmentResponse>
                     {
@@ -54,7 +54,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                         status_code = 1,
                     };
                 }
-                return await _genericHttpClientHandlerService.PostAsync<CreateDepartmentRequest, BaseResponse<CreateDepartmentResponse>>($"{_settings.BaseUrl}{AppConstants.CreateDepartmentUrl}", request, stranstoken);
+                return await _genericHttpClientHandlerService.PostAsync<CreateDepartmentRequest, BaseResponse<CreateDepartmentResponse>>($"{_settings.BaseUrl}{AppConstants.CreateDepartmentUrl}", request, authToken);
             }
             catch (Exception ex)
             {
@@ -75,10 +75,10 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<List<GetDepartmentResponse>>> GetDepartments()
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<List<GetDepartmentResponse>>
                     {
@@ -90,7 +90,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 }
                 // Error bodies for 401, 403 and 404 are deserialized too. Other failure statuses
                 // make the helper return null.
-                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<List<GetDepartmentResponse>>>($"{_settings.BaseUrl}{AppConstants.GetDepartmentUrl}", stranstoken);
+                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<List<GetDepartmentResponse>>>($"{_settings.BaseUrl}{AppConstants.GetDepartmentUrl}", authToken);
             }
             catch (Exception ex)
             {

@@ -38,11 +38,11 @@ namespace BPMSGateway.Infrastructure.Shared.Services
         /// </summary>
         public async Task<BaseResponse<List<GetMinistryResponse>>> GetAllMinistries()
         {
-            var stranstoken = await _authService.GetApiKey();
+            var authToken = await _authService.GetApiKey();
 
             try
             {
-                if (string.IsNullOrEmpty(stranstoken))
+                if (string.IsNullOrEmpty(authToken))
                 {
                     return new BaseResponse<List<GetMinistryResponse>>
                     {
@@ -54,7 +54,7 @@ namespace BPMSGateway.Infrastructure.Shared.Services
                 }
                 // A 401, 403 or 404 reply is deserialized into the response, so the server's own
                 // error message reaches the caller. Other failures make the helper return null.
-                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<List<GetMinistryResponse>>>($"{_settings.BaseUrl}{AppConstants.GetMinistryUrl}",stranstoken);
+                return await _genericHttpClientHandlerService.GetAsync<BaseResponse<List<GetMinistryResponse>>>($"{_settings.BaseUrl}{AppConstants.GetMinistryUrl}",authToken);
             }
             catch (Exception ex)
             {
